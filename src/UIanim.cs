@@ -1,0 +1,45 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+public class UIanim : MonoBehaviour
+{
+    public Transform Target;
+    private Vector3 v3;
+    private GameObject g;
+    private Tweener twe;
+    // Start is called before the first frame update
+    void Start()
+    {
+        Target = GetComponent<Transform>();
+        v3 = Target.localScale;
+        g = Target.gameObject;
+    }
+    public void Show()
+    {
+        Target.DOScale(v3, 0.25f);
+    }
+    public void Hide()
+    {
+        transform.DOScale(new Vector3(0,0,0),0.4f);
+        Invoke("MethodName",0.25f);
+    }
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+    public void FadeIn()
+    {
+        twe = GetComponent<Image>().DOFade(1f,0.5f);
+        twe.OnComplete(FadeOut);
+    }
+    public void FadeOut()
+    {
+        GetComponent<Image>().DOFade(0, 0.5f);
+    }
+    private void MethodName()
+    {
+        Target.gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class 法术武器 : MonoBehaviour
+{
+    
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+public class 碰撞激活 : MonoBehaviour
+{
+    public GameObject[] Targets;
+    public UnityEvent OnFirstEnter;
+    bool b;
+    private void OnTriggerEnter2D(Collider2D collider)
+    {
+        if (collider.gameObject.tag == "Player")
+        {
+            if (!b)
+            {
+                OnFirstEnter.Invoke();
+                b = true;
+            }
+            for (int i = 0; i < Targets.Length; i++)
+            {
+                Targets[i].SetActive(true);
+            }
+        }
+    }
+
+    private void OnTriggerExit2D(Collider2D collider)
+    {
+        if (collider.gameObject.tag == "Player")
+        {
+            for (int i = 0; i < Targets.Length; i++)
+            {
+                Targets[i].SetActive(false);
+            }
+        }
+    }
+}

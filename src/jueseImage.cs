@@ -1,0 +1,21 @@
+/*
+ * Empty component whose Start and Update do nothing.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class jueseImage : MonoBehaviour
+{
+   
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
