@@ -211,7 +211,7 @@ public class CharacterCombat : MonoBehaviour
         //生成刀气
         Transform tf = Instantiate(刀气, selfTransform.position, transform.rotation);
 
-        movement.StartCooldown();
+        movement.StartCoroutine(movement.StartCooldown());
         movement.SpeedMultiplier = 0;
 
         // Mirrors the slash horizontally to match facing, scaled by weapon size; for example, size

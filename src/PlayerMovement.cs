@@ -80,7 +80,7 @@ public class PlayerMovement : MonoBehaviour
     public bool CanWallJump;
     [Header("金币代码")]
     public Text CoinUI;
-    public int Coins;
+    public int coin;
 
     [Header("边缘碰撞检测")]
     public Vector2 rightOffset;
@@ -91,8 +91,8 @@ public class PlayerMovement : MonoBehaviour
     {
         if (collision.gameObject.tag == "JB")
         {
-            Coins += 1;
-            CoinUI.text = Coins.ToString();
+            coin += 1;
+            CoinUI.text = coin.ToString();
             AS.PlayOneShot(AS.clip);
             Destroy(collision.gameObject);
         }

@@ -34,7 +34,7 @@ public class 电梯 : MonoBehaviour
     {
         for (int i = 0; i < 1000; i++)
         {
-            Vector3.Lerp(ElevatorBody.position, target.position, 0.1f * Time.deltaTime);
+            ElevatorBody.position = Vector3.Lerp(ElevatorBody.position, target.position, 0.1f * Time.deltaTime);
             if (Vector3.Distance(ElevatorBody.position, target.position) < 0.1f)
             {
                 break;

@@ -7,5 +7,5 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "new itemIDList", menuName = "#物品/New ItemID List")]
 public class 物品ID列表 : ScriptableObject
 {
-    public List<Item> Items;
+    public List<Item> list;
 }

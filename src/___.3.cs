@@ -29,9 +29,11 @@ public class 读取器 : MonoBehaviour
     {
         //将谱子分成行
         初步分割 = 谱子.text.Split('\n');
+        音符 = new 音符信息[初步分割.Length];
         //再将每行分成4块
         for (int i = 0; i < 初步分割.Length; i += 1)
         {
+            音符[i] = new 音符信息();
             string[] 信息块 = 初步分割[i].Split(',');
             //读取时间
             音符[i].出现时间 = float.Parse(信息块[0]);
@@ -57,9 +59,11 @@ public class 读取器 : MonoBehaviour
         //如果符合音符的出现时间，则生成一个符合类型的音符
         for (int i = 0; i < 音符.Length; i += 1)
         {
-            if (音符[i].出现时间 > this.计时器)
+            if (音符[i].出现时间 <= this.计时器)
             {
                 Instantiate(音符序列表[音符[i].音符类型], 音符[i].出现位置, transform.rotation);
+                //生成过的音符不再生成
+                音符[i].出现时间 = float.PositiveInfinity;
             }
         }
     }

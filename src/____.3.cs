@@ -35,8 +35,8 @@ public class 切换角色 : MonoBehaviour
         i3 = 技能按钮[2].GetComponent<Image>();
         HP.Health = 队伍[0].GetComponent<角色>().Health;
         HP.HealthSlider.value = 队伍[activeIndex].GetComponent<角色>().Health;
-        GetComponent<PlayerMovement>().anim = 队伍[activeIndex].GetComponent<Animator>();
-        GetComponent<attack>().anim = 队伍[activeIndex].GetComponent<Animator>();
+        GetComponent<PlayerMovement>().animator = 队伍[activeIndex].GetComponent<Animator>();
+        GetComponent<attack>().animator = 队伍[activeIndex].GetComponent<Animator>();
         HP.HealthSlider.maxValue = 队伍[activeIndex].GetComponent<角色>().MaxHealth;
         skillIcons[0].onClick.AddListener(() =>
         {
@@ -148,8 +148,8 @@ public class 切换角色 : MonoBehaviour
                     activeIndex++;
                 }
             }
-            GetComponent<PlayerMovement>().anim = 队伍[activeIndex].GetComponent<Animator>();
-            GetComponent<attack>().anim = 队伍[activeIndex].GetComponent<Animator>();
+            GetComponent<PlayerMovement>().animator = 队伍[activeIndex].GetComponent<Animator>();
+            GetComponent<attack>().animator = 队伍[activeIndex].GetComponent<Animator>();
         }
         else
         {
@@ -160,8 +160,8 @@ public class 切换角色 : MonoBehaviour
             队伍[i].SetActive(false);
         }
         队伍[activeIndex].SetActive(true);
-        GetComponent<PlayerMovement>().anim = 队伍[activeIndex].GetComponent<Animator>();
-        GetComponent<attack>().anim = 队伍[activeIndex].GetComponent<Animator>();
+        GetComponent<PlayerMovement>().animator = 队伍[activeIndex].GetComponent<Animator>();
+        GetComponent<attack>().animator = 队伍[activeIndex].GetComponent<Animator>();
         HP.Health = 队伍[activeIndex].GetComponent<角色>().Health;
         HP.HealthSlider.value = 队伍[activeIndex].GetComponent<角色>().Health;
         HP.HealthSlider.maxValue = 队伍[activeIndex].GetComponent<角色>().MaxHealth;

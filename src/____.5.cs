@@ -53,7 +53,7 @@ public class 对话系统 : MonoBehaviour
     {
         if (Input.GetMouseButtonDown(0) || lineCounter != 0)
         {
-            if ((int)(lineCounter / 2) != lines.Length || Vector3.Distance(player.position, transform.position) < 3)
+            if ((int)(lineCounter / 2) != lines.Length && Vector3.Distance(player.position, transform.position) < 3)
             {
                 Debug.Log("+");
                 text.DOText(lines[(int)(lineCounter / 2)], 0.5f);
