@@ -70,7 +70,7 @@ namespace Yarn.Unity
             if (commands.TryGetValue(words[0], out var handler)) { handler(words.Skip(1).ToArray()); return; }
             var target = words.Length > 1 ? GameObject.Find(words[1]) : null;
             if (target != null)
-                foreach (var mb in target.components.OfType<MonoBehaviour>().ToArray())
+                foreach (var mb in target.GetComponents<MonoBehaviour>())
                     foreach (var m in mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                         if (m.GetCustomAttribute<YarnCommandAttribute>()?.Name == words[0])
                         {
