@@ -38,6 +38,7 @@ public class 背包单位 : MonoBehaviour
         {
             物品名称.text = i.物品名称;
             物品描述.text = i.物品描述;
+            hudong.GetComponent<使用按钮>().selectedItem = i;
         });
     }
 

@@ -233,12 +233,13 @@ public class WorldTests
         {
             bag = GameScene.Add<背包管理>("背包");
             var 名 = GameScene.Add<Text>("名");
+            var use = GameScene.UIButton("使用").gameObject.AddComponent<使用按钮>();
             for (int i = 0; i < 6; i++)
             {
                 var b = GameScene.UIButton("格" + i);
                 b.transform.parent = bag.transform;
                 s[i] = b.gameObject.AddComponent<背包单位>();
-                s[i].物品名称 = 名; s[i].物品描述 = 名; s[i].Owner = R; s[i].IconImage = b.GetComponent<Image>();
+                s[i].物品名称 = 名; s[i].物品描述 = 名; s[i].Owner = R; s[i].IconImage = b.GetComponent<Image>(); s[i].hudong = use.gameObject;
                 if (i < 4) b.tag = "背包单位"; else s[i].SlotType = (short)(i - 3);
             }
         });
@@ -261,13 +262,18 @@ public class WorldTests
     {
         Play.Scene();
         使用按钮 u = null;
-        Host.Load(() => u = GameScene.UIButton("使用").gameObject.AddComponent<使用按钮>());
+        背包单位 slot = null;
+        Host.Load(() =>
+        {
+            u = GameScene.UIButton("使用").gameObject.AddComponent<使用按钮>();
+            slot = GameScene.UIButton("格").gameObject.AddComponent<背包单位>();
+            slot.物品名称 = slot.物品描述 = GameScene.Add<Text>("名"); slot.hudong = u.gameObject;
+        });
         Host.Frame();
-        u.selectedItem = I[3];
-        u.GetComponent<Button>().onClick.Invoke();
+        void Use(Item i) { slot.i = i; slot.GetComponent<Button>().onClick.Invoke(); u.GetComponent<Button>().onClick.Invoke(); }
+        Use(I[3]);
         Assert.Equal(I[0], R.weapon);
-        u.selectedItem = I[2];
-        u.GetComponent<Button>().onClick.Invoke();
+        Use(I[2]);
         Assert.Equal(I[2], R.weapon);
         Assert.Equal(I[2].物品图片, R.sprite.sprite);
         Assert.Equal(3, Type);
