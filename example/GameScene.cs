@@ -107,6 +107,7 @@ public static class GameScene
         // The player.
         Player = Obj("Player", null, -116.6f, -93.4f);
         Player.tag = "Player";
+        Player.layer = 10;
         var body = Player.AddComponent<Rigidbody2D>();
         Player.AddComponent<CapsuleCollider2D>().size = new Vector2(1, 2);
         Player.AddComponent<BoxCollider2D>().size = new Vector2(1, 1);
@@ -124,7 +125,7 @@ public static class GameScene
         var movement = Player.AddComponent<PlayerMovement>();
         movement.groud = 1 << 8;
         movement.DashLayer = 9;
-        movement.NormalLayer = 0;
+        movement.NormalLayer = 10;
         movement.gruondCheck = groundCheck.transform;
         movement.rightOffset = new Vector2(0.6f, 0);
         movement.leftOffset = new Vector2(-0.6f, 0);
@@ -174,6 +175,7 @@ public static class GameScene
             switcher.队伍[i] = member;
         }
         延乔 = switcher.队伍[0];
+        unit.anim = 延乔.GetComponent<Animator>();
         switcher.角色体 = switcher.队伍;
         switcher.peizhi = new string[3];
         switcher.skillIcons = new Button[7];

@@ -1,6 +1,7 @@
 // Stand-in for Unity's scene objects (UnityEngine.Object, GameObject, Component, Behaviour,
 // MonoBehaviour, Transform, ScriptableObject): objects, components, messages found by name,
-// activation, Instantiate (a clone of the whole hierarchy) and Destroy. Not Unity's code.
+// activation, Instantiate (a clone of the whole hierarchy), Destroy, and serialized events never
+// null. Not Unity's code.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -165,6 +166,9 @@ namespace UnityEngine
                     if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
+            // As the inspector does, a serialized event field is never null.
+            foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+                if (typeof(UnityEventBase).IsAssignableFrom(f.FieldType) && f.GetValue(c) == null) f.SetValue(c, Activator.CreateInstance(f.FieldType));
             components.Add(c);
             if (!Host.loading && activeInHierarchy) Host.Wake(c);
             return c;
