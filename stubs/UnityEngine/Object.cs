@@ -1,7 +1,7 @@
 // Stand-in for Unity's scene objects (UnityEngine.Object, GameObject, Component, Behaviour,
 // MonoBehaviour, Transform, ScriptableObject): objects, components, messages found by name,
-// activation, Instantiate (a clone of the whole hierarchy), Destroy, and serialized events never
-// null. Not Unity's code.
+// activation, Instantiate (a clone of the whole hierarchy), Destroy, and serialized strings,
+// arrays, lists and events never null. Not Unity's code.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -166,12 +166,19 @@ namespace UnityEngine
                     if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
-            // As the inspector does, a serialized event field is never null.
+            // As the inspector does, a serialized string, array, list or event field is never null.
             foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
-                if (typeof(UnityEventBase).IsAssignableFrom(f.FieldType) && f.GetValue(c) == null) f.SetValue(c, Activator.CreateInstance(f.FieldType));
+                if (f.GetValue(c) == null && Serialized(f.FieldType)) f.SetValue(c, f.FieldType == typeof(string) ? "" : f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
             components.Add(c);
             if (!Host.loading && activeInHierarchy) Host.Wake(c);
             return c;
+        }
+
+        static bool Serialized(Type t)
+        {
+            if (t == typeof(string) || typeof(UnityEventBase).IsAssignableFrom(t)) return true;
+            var e = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+            return e != null && (e.IsPrimitive || e.IsEnum || e == typeof(string) || typeof(Object).IsAssignableFrom(e) || e.Namespace == "UnityEngine" || e.IsDefined(typeof(SerializableAttribute), false));
         }
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
