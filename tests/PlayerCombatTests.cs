@@ -106,7 +106,7 @@ public class PlayerCombatTests
         Assert.False(GameScene.Player.GetComponent<CapsuleCollider2D>().enabled);
         Host.Frames(30);
         Assert.False(U.IsInvincible);
-        Assert.Equal(0, GameScene.Player.layer);
+        Assert.Equal(M.NormalLayer.value, GameScene.Player.layer);
         Assert.Equal(0, Vx);
         Assert.True(GameScene.Player.GetComponent<CapsuleCollider2D>().enabled);
         Play.Get<ButttonE>("Fire").OnPointerDown(null);
