@@ -70,7 +70,7 @@ public static class Commands
             .Where(m => m.Name == method && m.GetParameters().Length == 1).Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault();
         if (type == typeof(Transform)) return Find(arg).transform;
         if (type == typeof(GameObject)) return Find(arg);
-        return type == null ? arg : Convert.ChangeType(float.Parse(arg, CultureInfo.InvariantCulture), type);
+        return type == null || type == typeof(string) ? arg : Convert.ChangeType(float.Parse(arg, CultureInfo.InvariantCulture), type);
     }
 
     static MethodInfo[] Methods(Type t)
