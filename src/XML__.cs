@@ -82,6 +82,7 @@ public class XML对话 : MonoBehaviour
         {
             Dgameobject.enabled = false;
             开局触发 = false;
+            FirstTime = false;
             text.DOText(" ", 0.5f);
             index = 0;
             m.enabled = true;

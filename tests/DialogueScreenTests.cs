@@ -50,6 +50,8 @@ public class DialogueScreenTests
         Assert.False(box.enabled); Assert.Equal(1, done); Assert.True(m.enabled);
         Assert.Equal(RigidbodyConstraints2D.FreezeRotation, m.rigidbody.constraints);
         Assert.Equal(new[] { "三" }, d.content);
+        Play.Keys(1, KeyCode.Space); Host.Frames(30);
+        Assert.Equal("三", hua.text);
     }
 
     [Fact]
