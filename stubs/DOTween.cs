@@ -17,7 +17,6 @@ namespace DG.Tweening
         internal Action<float> apply;
         internal Action swap;
         internal TweenCallback onComplete;
-        public bool IsComplete() { return elapsed >= duration; }
     }
     public class Tweener : Tween { }
 

@@ -12,7 +12,6 @@ namespace UnityEngine
         Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public float speed = 1;
         public void SetTrigger(string name) { bools[name] = true; }
-        public void ResetTrigger(string name) { bools[name] = false; }
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out var b) && b; }
         public void SetFloat(string name, float value) { floats[name] = value; }
@@ -26,7 +25,6 @@ namespace UnityEngine
         public Vector3[] positions = new Vector3[2];
         public float startWidth = 1, endWidth = 1;
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public Vector3 GetPosition(int index) { return positions[index]; }
     }
     public class TextMesh : Component { public string text = ""; public Color color = Color.white; }
     public class DistanceJoint2D : Behaviour { public Vector2 connectedAnchor; }

@@ -266,20 +266,12 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1;
         public static float time { get { return (float)Host.time; } }
-        public static float realtimeSinceStartup { get { return (float)Host.realtime; } }
-        public static int frameCount { get { return Host.frameCount; } }
     }
 
-    public enum KeyCode
-    {
-        None, Space, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Escape, Return, Mouse0, Mouse1, Mouse2
-    }
+    public enum KeyCode { Space, A, D, H, J, K, Q, W, Mouse0 }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -291,7 +283,6 @@ namespace UnityEngine
         public static int touchCount { get { return touches.Length; } }
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
 
         /// <summary>Host: holds the keys down from the next frame on; GetKeyDown is true in that frame only.</summary>
@@ -347,7 +338,6 @@ namespace UnityEngine
                 Uri.EscapeDataString(Convert.ToString(kv.Value, System.Globalization.CultureInfo.InvariantCulture))));
         }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
         public static void DeleteAll() { Values.Clear(); }
         public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0) { return Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue; }
@@ -371,7 +361,7 @@ namespace UnityEngine
         public static void DrawRay(Vector3 start, Vector3 dir) { }
     }
 
-    public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, Android, IPhonePlayer, WebGLPlayer }
+    public enum RuntimePlatform { LinuxPlayer, WebGLPlayer }
     public static class Application
     {
         /// <summary>Host: set by Quit; the host's loop ends on it.</summary>

@@ -240,7 +240,6 @@ namespace UnityEngine
                 if (awoken && gameObject.activeInHierarchy && !Host.loading) Host.Send(this, value ? "OnEnable" : "OnDisable", null, true);
             }
         }
-        public bool isActiveAndEnabled { get { return enabledValue && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -253,7 +252,6 @@ namespace UnityEngine
             var args = m.GetParameters().Length == 1 ? new[] { value } : new object[0];
             return StartCoroutine((IEnumerator)m.Invoke(this, args));
         }
-        public void StopAllCoroutines() { Host.coroutines.RemoveAll(c => c.owner == this); }
         public void Invoke(string methodName, float time) { Host.invokes.Add((this, methodName, Time.time + time)); }
     }
 
@@ -277,14 +275,12 @@ namespace UnityEngine
                 position = world;
             }
         }
-        public void SetParent(Transform p) { parent = p; }
         public Vector3 position
         {
             get { return parentValue == null ? localPosition : parentValue.position + localPosition; }
             set { localPosition = parentValue == null ? value : value - parentValue.position; }
         }
         public Vector3 right { get { return rotation * Vector3.right; } }
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int i) { return children[i]; }
         public Transform Find(string n) { return children.FirstOrDefault(c => !c.destroyed && c.gameObject.name == n); }
         public void Translate(Vector3 v) { position += rotation * v; }

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4, FreezeAll = 7 }
+    public enum RigidbodyConstraints2D { None = 0, FreezeRotation = 4, FreezeAll = 7 }
 
     public sealed class Rigidbody2D : Component
     {
@@ -62,7 +62,6 @@ namespace UnityEngine
     public sealed class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
     }
@@ -173,8 +172,8 @@ namespace UnityEngine
             }
             else
             {
-                Host.Message(p.a.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = p.b, otherCollider = p.a });
-                Host.Message(p.b.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = p.a, otherCollider = p.b });
+                Host.Message(p.a.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = p.b });
+                Host.Message(p.b.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = p.a });
             }
         }
     }

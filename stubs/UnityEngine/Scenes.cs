@@ -73,7 +73,6 @@ namespace UnityEngine.Playables
     public class PlayableBehaviour : IPlayableBehaviour
     {
         public virtual void OnBehaviourPlay(Playable playable, FrameData info) { }
-        public virtual void OnBehaviourPause(Playable playable, FrameData info) { }
     }
 
     public struct PlayableGraph
@@ -96,7 +95,6 @@ namespace UnityEngine.Playables
         {
             return new ScriptPlayable<T> { playable = new Playable { graph = graph, behaviour = template as PlayableBehaviour } };
         }
-        public T GetBehaviour() { return playable.behaviour as T; }
         public static implicit operator Playable(ScriptPlayable<T> p) { return p.playable; }
     }
 

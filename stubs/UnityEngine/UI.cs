@@ -13,7 +13,6 @@ namespace UnityEngine.Events
         /// <summary>Listeners added while the host loads the scene are the inspector's, kept by a clone.</summary>
         internal List<(System.Delegate call, bool persistent)> calls = new List<(System.Delegate, bool)>();
         protected void Add(System.Delegate d) { calls.Add((d, Host.loading)); }
-        protected void Remove(System.Delegate d) { calls.RemoveAll(c => c.call == d); }
         public void RemoveAllListeners() { calls.RemoveAll(c => !c.persistent); }
         internal UnityEventBase Copy()
         {
@@ -29,7 +28,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { Add(call); }
-        public void RemoveListener(UnityAction call) { Remove(call); }
         public void Invoke() { Call(); }
     }
     public class UnityEvent<T0> : UnityEventBase
@@ -54,7 +52,7 @@ namespace UnityEngine.UI
     using UnityEngine.Events;
 
     public class Graphic : EventSystems.UIBehaviour { public Color color = Color.white; }
-    public class Selectable : EventSystems.UIBehaviour { public bool interactable = true; }
+    public class Selectable : EventSystems.UIBehaviour { }
 
     public class Button : Selectable
     {
