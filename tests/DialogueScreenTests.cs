@@ -32,7 +32,7 @@ public class DialogueScreenTests
             d = Add<XML对话>("NPC");
             d.transform.position = Near + Vector3.right * 9;
             d.content = new List<string> { "一", "二" }; d.isFace = true; d.nextDialogue = next;
-            d.OnFinish = new UnityEvent(); d.OnFinish.AddListener(() => done++);
+            d.OnFinish.AddListener(() => done++);
         });
         Host.Frame();
         var box = Play.Get<Image>("对话"); var hua = Play.Get<Text>("hua");

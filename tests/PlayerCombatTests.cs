@@ -234,7 +234,7 @@ public class PlayerCombatTests
     {
         Play.Scene();
         GameObject 桩 = null, 机关 = null;
-        Host.Load(() => { 桩 = 靶("桩"); 机关 = 靶("Finish"); var t = 机关.AddComponent<技能触发>(); t.TargetObject = 机关; t.Address = ""; t.OnTriggered = new UnityEngine.Events.UnityEvent(); 靶("Ding"); });
+        Host.Load(() => { 桩 = 靶("桩"); 机关 = 靶("Finish"); var t = 机关.AddComponent<技能触发>(); t.TargetObject = 机关; 靶("Ding"); });
         var h = 斩();
         h.DestroyTag = "桩";
         h.持续 = true;

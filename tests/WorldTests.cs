@@ -341,7 +341,6 @@ public class WorldTests
         {
             var x = GameScene.Add<技能触发>("机关");
             x.Address = "机关1"; x.Offset = new Vector3(0, 3, 0); x.TargetObject = GameScene.Obj("门");
-            x.OnTriggered = new UnityEvent();
             x.OnTriggered.AddListener(() => n++);
             return x;
         }
@@ -375,7 +374,6 @@ public class WorldTests
             c = At("区域", 5).AddComponent<碰撞激活>();
             c.Targets = new[] { GameScene.Obj("提示") };
             c.Targets[0].SetActive(false);
-            c.OnFirstEnter = new UnityEvent();
             c.OnFirstEnter.AddListener(() => n++);
         });
         for (int i = 0; i < 2; i++)
