@@ -3,7 +3,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -66,17 +65,13 @@ public static class Commands
     /// <summary>A number, or a scene or prefab object handed as the Transform or GameObject the method takes.</summary>
     static object Argument(GameObject target, string method, string arg)
     {
-        var type = target.GetComponents<MonoBehaviour>().SelectMany(c => Methods(c.GetType()))
-            .Where(m => m.Name == method && m.GetParameters().Length == 1).Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault();
+        var type = target.GetComponents<MonoBehaviour>().Select(c => Host.FindMethod(c.GetType(), method)?.GetParameters())
+            .Where(ps => ps != null && ps.Length == 1).Select(ps => ps[0].ParameterType).FirstOrDefault();
         if (type == typeof(Transform)) return Find(arg).transform;
         if (type == typeof(GameObject)) return Find(arg);
         return type == null || type == typeof(string) ? arg : Convert.ChangeType(float.Parse(arg, CultureInfo.InvariantCulture), type);
     }
 
-    static MethodInfo[] Methods(Type t)
-    {
-        return t == null ? new MethodInfo[0] : t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Concat(Methods(t.BaseType)).ToArray();
-    }
 
     public static string Status()
     {

@@ -75,7 +75,7 @@ namespace UnityEngine
             foreach (var inv in invokes.Where(i => i.at <= time + 1e-6).ToArray())
             {
                 invokes.Remove(inv);
-                if (inv.mb != null) Send(inv.mb, inv.name, null, false);
+                if (inv.mb != null) Send(inv.mb, inv.name, null);
             }
             DG.Tweening.DOTween.Tick(scaled);
             SceneManagement.SceneManager.Tick();
@@ -97,7 +97,7 @@ namespace UnityEngine
                         if (c is MonoBehaviour mb && mb.awoken && !mb.started && mb.enabled && !mb.destroyed && go.activeInHierarchy)
                         {
                             mb.started = true;
-                            Send(mb, "Start", null, true);
+                            Send(mb, "Start", null);
                         }
         }
 
@@ -106,7 +106,7 @@ namespace UnityEngine
             foreach (var go in GameObject.all.ToArray())
                 foreach (var c in go.components.ToArray())
                     if (c is MonoBehaviour mb && mb.started && mb.enabled && !mb.destroyed && go.activeInHierarchy)
-                        Send(mb, message, null, true);
+                        Send(mb, message, null);
         }
 
         /// <summary>Sends a message to every MonoBehaviour of go, enabled or not, as physics and the host do.</summary>
@@ -114,10 +114,11 @@ namespace UnityEngine
         {
             if (go == null || !go.activeInHierarchy) return;
             foreach (var c in go.components.ToArray())
-                if (c is MonoBehaviour mb && !mb.destroyed && go.activeInHierarchy) Send(mb, message, value, false);
+                if (c is MonoBehaviour mb && !mb.destroyed && go.activeInHierarchy) Send(mb, message, value);
         }
 
-        internal static MethodInfo FindMethod(Type type, string name)
+        /// <summary>The method a message of that name reaches on type (any access, 0 or 1 parameter), or null.</summary>
+        public static MethodInfo FindMethod(Type type, string name)
         {
             return Methods(type, name).FirstOrDefault();
         }
@@ -136,7 +137,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the method of that name (any access, 0 or 1 parameter); a coroutine is started.</summary>
-        internal static bool Send(Behaviour b, string name, object value, bool lifecycle)
+        internal static bool Send(Behaviour b, string name, object value)
         {
             var all = Methods(b.GetType(), name);
             if (all.Length == 0) return false;
@@ -159,7 +160,7 @@ namespace UnityEngine
             {
                 if (c.destroyed || !go.activeInHierarchy) continue;
                 if (!c.awoken) Wake(c);
-                else if (c is Behaviour b && b.enabled && !onlyNew) Send(b, "OnEnable", null, true);
+                else if (c is Behaviour b && b.enabled && !onlyNew) Send(b, "OnEnable", null);
             }
             foreach (var child in go.transform.children.ToArray()) Activate(child.gameObject, onlyNew);
         }
@@ -168,8 +169,8 @@ namespace UnityEngine
         {
             c.awoken = true;
             if (!(c is Behaviour b)) return;
-            Send(b, "Awake", null, true);
-            if (b.enabled && !c.destroyed && c.gameObject.activeInHierarchy) Send(b, "OnEnable", null, true);
+            Send(b, "Awake", null);
+            if (b.enabled && !c.destroyed && c.gameObject.activeInHierarchy) Send(b, "OnEnable", null);
         }
 
         internal static void Deactivate(GameObject go)
@@ -177,7 +178,7 @@ namespace UnityEngine
             foreach (var child in go.transform.children.ToArray())
                 if (child.gameObject.activeSelf) Deactivate(child.gameObject);
             foreach (var c in go.components.ToArray())
-                if (c is Behaviour b && b.awoken && b.enabled) Send(b, "OnDisable", null, true);
+                if (c is Behaviour b && b.awoken && b.enabled) Send(b, "OnDisable", null);
             foreach (var co in coroutines) if (co.owner.gameObject == go) co.done = true;
         }
 
@@ -188,7 +189,7 @@ namespace UnityEngine
             {
                 if (go.activeInHierarchy) Deactivate(go);
                 foreach (var child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
-                foreach (var c in go.components.ToArray()) if (c is MonoBehaviour mb && mb.awoken) Send(mb, "OnDestroy", null, true);
+                foreach (var c in go.components.ToArray()) if (c is MonoBehaviour mb && mb.awoken) Send(mb, "OnDestroy", null);
                 foreach (var c in go.components) c.destroyed = true;
                 go.destroyed = true;
                 go.transform.parentValue?.children.Remove(go.transform);
@@ -196,8 +197,8 @@ namespace UnityEngine
             }
             else if (obj is Component c && !(c is Transform))
             {
-                if (c is Behaviour b && b.awoken && b.enabled && c.gameObject.activeInHierarchy) Send(b, "OnDisable", null, true);
-                if (c is MonoBehaviour mb && mb.awoken) Send(mb, "OnDestroy", null, true);
+                if (c is Behaviour b && b.awoken && b.enabled && c.gameObject.activeInHierarchy) Send(b, "OnDisable", null);
+                if (c is MonoBehaviour mb && mb.awoken) Send(mb, "OnDestroy", null);
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
             }

@@ -125,7 +125,7 @@ namespace UnityEngine
     {
         internal static List<GameObject> all = new List<GameObject>();
         internal List<Component> components = new List<Component>();
-        internal bool activeSelfValue = true, prefab, awakeDone;
+        internal bool activeSelfValue = true, prefab;
         public Transform transform { get; }
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
@@ -197,7 +197,7 @@ namespace UnityEngine
             if (!activeInHierarchy) return;
             bool found = false;
             foreach (var c in components.ToArray())
-                if (c is MonoBehaviour mb && !c.destroyed) found |= Host.Send(mb, methodName, value, false);
+                if (c is MonoBehaviour mb && !c.destroyed) found |= Host.Send(mb, methodName, value);
             if (!found) Debug.LogError("SendMessage " + methodName + " has no receiver on " + name + "!");
         }
 
@@ -237,7 +237,7 @@ namespace UnityEngine
             {
                 if (value == enabledValue) return;
                 enabledValue = value;
-                if (awoken && gameObject.activeInHierarchy && !Host.loading) Host.Send(this, value ? "OnEnable" : "OnDisable", null, true);
+                if (awoken && gameObject.activeInHierarchy && !Host.loading) Host.Send(this, value ? "OnEnable" : "OnDisable", null);
             }
         }
     }

@@ -149,7 +149,6 @@ namespace UnityEngine
                         }
                     }
             }
-            all = Colliders(~0).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
