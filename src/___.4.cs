@@ -8,6 +8,7 @@ public class 掉落物 : MonoBehaviour
     private void Start()
     {
         ItemRenderer = GetComponent<SpriteRenderer>();
+        player = GameObject.FindGameObjectWithTag("Player").transform;
     }
     private void OnMouseDown()
     {

@@ -46,9 +46,15 @@ public class 背包管理 : MonoBehaviour
                 }
                 bagSlots[i + JiaHigh].GetComponent<Image>().sprite = list[i].物品图片;
                 bagSlots[i + JiaHigh].GetComponent<背包单位>().i = list[i];
-                bagSlots[0].GetComponent<Image>().sprite = null;
-                bagSlots[JiaHigh-1].GetComponent<Image>().sprite = null;
-                bagSlots[JiaHigh + list.Length].GetComponent<Image>().sprite = null;
+                if (JiaHigh > 0)
+                {
+                    bagSlots[0].GetComponent<Image>().sprite = null;
+                    bagSlots[JiaHigh-1].GetComponent<Image>().sprite = null;
+                }
+                if (JiaHigh + list.Length < bagSlots.Length)
+                {
+                    bagSlots[JiaHigh + list.Length].GetComponent<Image>().sprite = null;
+                }
             }
         }
     }

@@ -35,6 +35,7 @@ public class 选项触发 : MonoBehaviour
                 {
                     tt[i].gameObject.SetActive(true);
                     tt[i].GetChild(0).GetComponent<Text>().text = name;
+                    tt[i].GetComponent<Button>().onClick.RemoveAllListeners();
                     tt[i].GetComponent<Button>().onClick.AddListener(() =>
                     {
                         Debug.Log("ONC");

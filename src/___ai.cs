@@ -63,7 +63,7 @@ public class 史莱姆Ai : MonoBehaviour
                 }
                 else
                 {
-                    Ray2D ray = new Ray2D(raycastOrigin.position, Vector2.left);
+                    Ray2D ray = new Ray2D(raycastOrigin.position, Vector2.right);
                     RaycastHit2D hit = Physics2D.Raycast(ray.origin, ray.direction);
                     if (hit.collider != null)
                     {

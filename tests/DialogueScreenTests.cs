@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using Cinemachine;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.Playables;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -107,7 +106,7 @@ public class DialogueScreenTests
         TaskManager tm = null; int r = 0;
         var t2 = ScriptableObject.CreateInstance<Task>(); t2.任务简述 = "找人";
         var t1 = ScriptableObject.CreateInstance<Task>();
-        t1.PollMethodName = "击败敌人"; t1.下一个任务 = t2; t1.结果 = new UnityEvent(); t1.结果.AddListener(() => r++);
+        t1.PollMethodName = "击败敌人"; t1.下一个任务 = t2; t1.结果.AddListener(() => r++);
         Host.Load(() => { tm = Add<Text>("任务").gameObject.AddComponent<TaskManager>(); tm.CurrentTask = t1; });
         Host.Frame();
         tm.StartTask(Enemy); Host.Frames(200);

@@ -221,19 +221,19 @@ public class EnemyTests
     public void 史莱姆()
     {
         Play.Scene();
-        史莱姆Ai S(float x)
+        史莱姆Ai S(float x, float o = -.6f)
         {
             var g = GameScene.Obj("史莱姆", null, x, -93);
             g.AddComponent<BoxCollider2D>();
             var s = g.AddComponent<史莱姆Ai>();
             s.anim = g.AddComponent<Animator>();
-            s.raycastOrigin = GameScene.Obj("射线", g.transform, -.6f, 0).transform;
+            s.raycastOrigin = GameScene.Obj("射线", g.transform, o, 0).transform;
             return s;
         }
-        史莱姆Ai a = null, b = null, c = null;
-        Host.Load(() => { a = S(-115.3f); b = S(-114); c = S(-90); });
+        史莱姆Ai a = null, b = null, c = null, d = null;
+        Host.Load(() => { a = S(-115.3f); b = S(-114); c = S(-90); d = S(-118.6f, .6f); });
         Host.Frames(2);
-        Assert.True(a.anim.GetBool("a"));
+        Assert.True(a.anim.GetBool("a") && d.anim.GetBool("a"));
         Assert.True(b.anim.GetBool("j") && !b.anim.GetBool("a"));
         Assert.True(b.transform.position.x < -114);
         Assert.Equal(-6, b.transform.localScale.x);

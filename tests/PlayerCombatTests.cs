@@ -104,11 +104,12 @@ public class PlayerCombatTests
         Assert.Equal(3.5f, Vx);
         Assert.Equal(0, M.rigidbody.gravityScale);
         Assert.False(GameScene.Player.GetComponent<CapsuleCollider2D>().enabled);
-        Host.Frames(30);
+        Host.Frames(32);
         Assert.False(U.IsInvincible);
         Assert.Equal(M.NormalLayer.value, GameScene.Player.layer);
         Assert.Equal(0, Vx);
         Assert.True(GameScene.Player.GetComponent<CapsuleCollider2D>().enabled);
+        Assert.Equal(-93.5f, GameScene.Player.transform.position.y, 2);
         Play.Get<ButttonE>("Fire").OnPointerDown(null);
         Host.Frame();
         Assert.False(U.IsInvincible);
@@ -272,7 +273,7 @@ public class PlayerCombatTests
         元素("紫", "P", 9);
         Assert.Equal(12, E.Health);
         元素("白", "W", 1);
-        Assert.Equal(-14.4f, GameScene.Enemy.GetComponent<Rigidbody2D>().velocity.x, 3);
+        Assert.Equal(-14.4f + 0.4f * 9.81f * 0.02f, GameScene.Enemy.GetComponent<Rigidbody2D>().velocity.x, 3);
     }
 
     [Fact]
@@ -350,6 +351,8 @@ public class PlayerCombatTests
         Play.Scene();
         乔.SendMessage("Backstep", 100);
         Assert.Equal(2, Vx, 3);
+        Host.Frames(60);
+        Assert.Equal(0, Vx);
         乔.SendMessage("Jump");
         Assert.Equal(6, Vy, 3);
         乔.SendMessage("悬空");

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class 接收 : MonoBehaviour { public GameObject 收到; void 开门(GameObject g) { 收到 = g; } }
+public class 接收 : MonoBehaviour { public GameObject 收到; public int 次; void 开门(GameObject g) { 收到 = g; 次++; } }
 
 public class WorldTests
 {
@@ -180,6 +180,8 @@ public class WorldTests
             var x = c.AddComponent<箱子>();
             x.diao = GameScene.Prefab("掉落").transform;
             x.diao.tag = "掉落";
+            x.diao.gameObject.AddComponent<SpriteRenderer>();
+            x.diao.gameObject.AddComponent<掉落物>().ItemData = I[3];
             x.掉落数量 = 3;
             x.可能掉落的物品 = new[] { I[2] };
             x.OpenEffect = fx = GameScene.Obj("开箱特效");
@@ -197,6 +199,9 @@ public class WorldTests
         Host.Frames(20);
         Assert.Equal(3, GameObject.FindGameObjectsWithTag("掉落").Length);
         Assert.False(c.activeSelf);
+        Host.Message(GameObject.FindGameObjectsWithTag("掉落")[0], "OnMouseDown", null);
+        Host.Frame();
+        Assert.Equal(new[] { I[2], I[3] }, Bag);
     }
 
     [Fact]
@@ -254,6 +259,11 @@ public class WorldTests
         Assert.Equal(I[1], s[5].i);
         bag.AddOffset(1);
         Assert.Equal(new[] { null, I[2].物品图片, I[3].物品图片, null }, Icons().Take(4));
+        bag.AddOffset(1);
+        Assert.Equal(new[] { null, null, I[2].物品图片, I[3].物品图片 }, Icons().Take(4));
+        bag.AddOffset(-1);
+        bag.AddOffset(-1);
+        Assert.Equal(new[] { I[2].物品图片, I[3].物品图片, null, null }, Icons().Take(4));
     }
 
     [Fact]
@@ -388,7 +398,7 @@ public class WorldTests
     {
         Play.Scene();
         Host.Frames(30);
-        选项触发 o = null;
+        选项触发 o = null, o2 = null;
         var pts = new Transform[2];
         Host.Load(() =>
         {
@@ -405,6 +415,9 @@ public class WorldTests
             o = At("告示", 5).AddComponent<选项触发>();
             o.函数 = "开门"; o.name = "进门";
             o.gameObject.AddComponent<接收>();
+            o2 = At("拉杆", 10).AddComponent<选项触发>();
+            o2.函数 = "开门";
+            o2.gameObject.AddComponent<接收>();
         });
         Visit(o.gameObject, () =>
         {
@@ -413,6 +426,8 @@ public class WorldTests
             Assert.Equal(o.gameObject, o.GetComponent<接收>().收到);
         });
         Assert.False(pts[0].gameObject.activeSelf);
+        Visit(o2.gameObject, () => pts[0].GetComponent<Button>().onClick.Invoke());
+        Assert.Equal(new[] { 1, 1 }, new[] { o.GetComponent<接收>().次, o2.GetComponent<接收>().次 });
     }
 
     [Fact]

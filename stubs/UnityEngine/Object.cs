@@ -166,12 +166,17 @@ namespace UnityEngine
                     if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
-            // As the inspector does, a serialized string, array, list or event field is never null.
-            foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
-                if (f.GetValue(c) == null && Serialized(f.FieldType)) f.SetValue(c, f.FieldType == typeof(string) ? "" : f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+            Fill(c);
             components.Add(c);
             if (!Host.loading && activeInHierarchy) Host.Wake(c);
             return c;
+        }
+
+        // As the inspector does, a serialized string, array, list or event field is never null.
+        internal static void Fill(object o)
+        {
+            foreach (var f in o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+                if (f.GetValue(o) == null && Serialized(f.FieldType)) f.SetValue(o, f.FieldType == typeof(string) ? "" : f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
         }
 
         static bool Serialized(Type t)
@@ -293,6 +298,7 @@ namespace UnityEngine
         {
             var t = (T)Activator.CreateInstance(typeof(T), true);
             t.name = typeof(T).Name;
+            GameObject.Fill(t);
             return t;
         }
     }

@@ -136,18 +136,22 @@ namespace UnityEngine
                 var before = go.transform.position;
                 go.transform.position += (Vector3)(rb.velocity * dt);
                 if (rb.velocity.y > 0) continue;
+                bool rests = false;
                 foreach (var mine in go.components.OfType<Collider2D>().Where(c => c.Live && !c.isTrigger).ToArray())
                     foreach (var other in all)
                     {
                         if (other.isTrigger || other.gameObject == go || other.attachedRigidbody != null) continue;
                         var m = mine.bounds; var o = other.bounds;
                         float bottomBefore = m.min.y - (go.transform.position.y - before.y);
-                        if (Overlap(m, o, 0) && m.min.y < o.max.y && bottomBefore >= o.max.y - 0.05f)
+                        // A body that came down onto a static collider, or sits in it with its centre above the top, goes on top.
+                        if (Overlap(m, o, 0) && m.min.y < o.max.y && (bottomBefore >= o.max.y - 0.05f || m.center.y >= o.max.y))
                         {
                             go.transform.position += new Vector3(0, o.max.y - m.min.y, 0);
-                            rb.velocity = new Vector2(rb.velocity.x, 0);
+                            rests = true;
                         }
                     }
+                // Friction 0.4, as the default physics material: a resting body loses its sideways speed.
+                if (rests) rb.velocity = new Vector2(Math.Sign(rb.velocity.x) * Math.Max(0, Math.Abs(rb.velocity.x) - 0.4f * -gravity.y * rb.gravityScale * dt), 0);
             }
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
