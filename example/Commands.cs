@@ -16,9 +16,10 @@ public static class Commands
         string line;
         while (!Application.QuitRequested && (line = System.Console.ReadLine()) != null)
         {
-            if (line.Trim() == "quit") break;
-            if (line.Trim().Length == 0) continue;
-            try { Run(line.Trim()); }
+            var command = line.Trim();
+            if (command == "quit") break;
+            if (command.Length == 0) continue;
+            try { Run(command); }
             catch (Exception e) { System.Console.WriteLine("error: " + e.Message); }
             System.Console.WriteLine(Status());
         }

@@ -200,7 +200,7 @@ public static class GameScene
         var list = ScriptableObject.CreateInstance<物品ID列表>();
         list.list = Items;
         Player.AddComponent<保存>().IdList = list;
-        Player.AddComponent<背包储存>().物品 = new List<Item>();
+        Player.AddComponent<背包储存>();
 
         // The maps and the start.
         var start = Add<开始>("开始");

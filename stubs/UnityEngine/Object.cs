@@ -119,6 +119,20 @@ namespace UnityEngine
                         if (c is T t && (!(c is Behaviour b) || b.enabled)) return t;
             return null;
         }
+
+        // As the inspector does, a serialized string, array, list or event field is never null.
+        internal static void Fill(object o)
+        {
+            foreach (var f in o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+                if (f.GetValue(o) == null && Serialized(f.FieldType)) f.SetValue(o, f.FieldType == typeof(string) ? "" : f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+        }
+
+        static bool Serialized(Type t)
+        {
+            if (t == typeof(string) || typeof(UnityEventBase).IsAssignableFrom(t)) return true;
+            var e = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+            return e != null && (e.IsPrimitive || e.IsEnum || e == typeof(string) || typeof(Object).IsAssignableFrom(e) || e.Namespace == "UnityEngine" || e.IsDefined(typeof(SerializableAttribute), false));
+        }
     }
 
     public sealed class GameObject : Object
@@ -170,20 +184,6 @@ namespace UnityEngine
             components.Add(c);
             if (!Host.loading && activeInHierarchy) Host.Wake(c);
             return c;
-        }
-
-        // As the inspector does, a serialized string, array, list or event field is never null.
-        internal static void Fill(object o)
-        {
-            foreach (var f in o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-                if (f.GetValue(o) == null && Serialized(f.FieldType)) f.SetValue(o, f.FieldType == typeof(string) ? "" : f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
-        }
-
-        static bool Serialized(Type t)
-        {
-            if (t == typeof(string) || typeof(UnityEventBase).IsAssignableFrom(t)) return true;
-            var e = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
-            return e != null && (e.IsPrimitive || e.IsEnum || e == typeof(string) || typeof(Object).IsAssignableFrom(e) || e.Namespace == "UnityEngine" || e.IsDefined(typeof(SerializableAttribute), false));
         }
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
@@ -298,7 +298,7 @@ namespace UnityEngine
         {
             var t = (T)Activator.CreateInstance(typeof(T), true);
             t.name = typeof(T).Name;
-            GameObject.Fill(t);
+            Fill(t);
             return t;
         }
     }

@@ -128,6 +128,8 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             var all = Colliders(~0).ToList();
+            var bodies = new HashSet<Collider2D>(all.Where(c => c.attachedRigidbody != null));
+            var ground = all.Where(c => !c.isTrigger && !bodies.Contains(c)).ToList();
             foreach (var go in GameObject.all.ToArray())
             {
                 var rb = go.GetComponent<Rigidbody2D>();
@@ -138,9 +140,8 @@ namespace UnityEngine
                 if (rb.velocity.y > 0) continue;
                 bool rests = false;
                 foreach (var mine in go.components.OfType<Collider2D>().Where(c => c.Live && !c.isTrigger).ToArray())
-                    foreach (var other in all)
+                    foreach (var other in ground)
                     {
-                        if (other.isTrigger || other.gameObject == go || other.attachedRigidbody != null) continue;
                         var m = mine.bounds; var o = other.bounds;
                         float bottomBefore = m.min.y - (go.transform.position.y - before.y);
                         // A body that came down onto a static collider, or sits in it with its centre above the top, goes on top.
@@ -158,7 +159,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     var a = all[i]; var b = all[j];
-                    if (a.gameObject == b.gameObject || (a.attachedRigidbody == null && b.attachedRigidbody == null)) continue;
+                    if (a.gameObject == b.gameObject || (!bodies.Contains(a) && !bodies.Contains(b))) continue;
                     if (Overlap(a.bounds, b.bounds, 0.01f)) now.Add((a, b));
                 }
             foreach (var p in now) Contact(p, contacts.Contains(p) ? "Stay" : "Enter");

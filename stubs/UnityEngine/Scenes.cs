@@ -110,13 +110,12 @@ namespace UnityEngine.Playables
         public PlayableAsset playableAsset;
         public PlayState state { get; private set; } = PlayState.Paused;
         Dictionary<string, Object> references = new Dictionary<string, Object>();
-        Playable playing;
         public void SetReferenceValue(string id, Object value) { references[id] = value; }
         public Object GetReferenceValue(string id, out bool idValid) { idValid = references.TryGetValue(id, out var o); return o; }
         /// <summary>Creates the asset's playable and starts its behaviour.</summary>
         public void Play()
         {
-            playing = playableAsset.CreatePlayable(new PlayableGraph { resolver = this }, gameObject);
+            var playing = playableAsset.CreatePlayable(new PlayableGraph { resolver = this }, gameObject);
             state = PlayState.Playing;
             playing.behaviour?.OnBehaviourPlay(playing, new FrameData());
         }
