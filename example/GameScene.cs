@@ -124,8 +124,8 @@ public static class GameScene
 
         var movement = Player.AddComponent<PlayerMovement>();
         movement.groud = 1 << 8;
-        movement.DashLayer = 9;
-        movement.NormalLayer = 10;
+        movement.DashLayer = 1 << 9;
+        movement.NormalLayer = 1 << 10;
         movement.gruondCheck = groundCheck.transform;
         movement.rightOffset = new Vector2(0.6f, 0);
         movement.leftOffset = new Vector2(-0.6f, 0);

@@ -96,7 +96,7 @@ public class AttackHitbox : MonoBehaviour
             other.GetComponent<Animator>().SetTrigger("h");
             Owner.JiaHuan(0.045f);
             Owner.Backstep(-90);
-            Shake.enabled = true;
+            Shake.GetComponent<Cinemachine.CinemachineImpulseSource>().GenerateImpulse();
            // Integer Range(0, 2) picks index 0 or 1, so 命中音效 needs at least two clips.
            Sound.PlayOneShot(命中音效[Random.Range(0,2)]);
             Owner.StartCoroutine(Owner.顿帧());

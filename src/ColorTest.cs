@@ -1,6 +1,6 @@
 /*
- * Each frame, starting from white, folds every entry of colors into one colour, adds 40 to its
- * red, green and blue, applies it to spriteRenderer and logs it.
+ * Each frame, starting from white, folds every entry of colors into one colour, adds 40 of 255 to
+ * its red, green and blue, applies it to spriteRenderer and logs it.
  */
 using UnityEngine;
 
@@ -22,9 +22,9 @@ public class ColorTest : MonoBehaviour
         {
             clo = clo * clo.a + colors[i] * (1 - colors[i].a);
         }
-        clo.r += 40;
-        clo.g += 40;
-        clo.b += 40;
+        clo.r += 40 / 255f;
+        clo.g += 40 / 255f;
+        clo.b += 40 / 255f;
         spriteRenderer.color = clo;
         Debug.Log(clo);
         clo = Color.white;

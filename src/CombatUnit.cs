@@ -181,7 +181,7 @@ public class CombatUnit : MonoBehaviour
         Health -= f;
         HealthSlider.value = Health;
         KnockBack(-80);
-        if (Health <= 0)
+        if (Health <= 0 && Health + f > 0)
         {
             StartCoroutine(死亡判定());
         }

@@ -291,14 +291,14 @@ public class PlayerMovement : MonoBehaviour
         rigidbody.velocity = new Vector2(3.5f*face, 0.2f);
         bx2d.enabled = true;
         cp2d.enabled = false;
-        this.gameObject.layer = DashLayer;
+        this.gameObject.layer = (int)Mathf.Log(DashLayer.value, 2);
         StartCoroutine(StartCooldown());
         yield return new WaitForSecondsRealtime(0.5f);
         GetComponent<CombatUnit>().IsInvincible = false;
         rigidbody.gravityScale = 1;
         bx2d.enabled = false;
         cp2d.enabled = true;
-        this.gameObject.layer = NormalLayer;
+        this.gameObject.layer = (int)Mathf.Log(NormalLayer.value, 2);
         rigidbody.velocity = Vector2.zero;
     }
 
@@ -389,12 +389,12 @@ public class PlayerMovement : MonoBehaviour
             // -9.81 vertical speed gains an extra -14.7 per second.
             rigidbody.velocity += Vector2.up * Physics2D.gravity.y * (fallMultiplier - 1) * Time.deltaTime;
         }
-        else if (rigidbody.velocity.y > 0 && !Input.GetKey(KeyCode.W))
+        else if (rigidbody.velocity.y > 0 && !Input.GetKey(KeyCode.W) && !JumpButton.isDown)
         {
             // While rising without the jump input held, this adds (lowJumpMultiplier - 1) ×
             // gravity, which at the default 2 is one more gravity's worth and cuts the jump short.
             rigidbody.velocity += Vector2.up * Physics2D.gravity.y * (lowJumpMultiplier - 1) * Time.deltaTime;
-        }else if (rigidbody.velocity.y > 0 && !JumpButton.isDown)
+        }else if (rigidbody.velocity.y > 0 && !JumpButton.isDown && !Input.GetKey(KeyCode.W))
         {
             rigidbody.velocity += Vector2.up * Physics2D.gravity.y * (lowJumpMultiplier - 1) * Time.deltaTime;
         }

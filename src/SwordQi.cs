@@ -41,7 +41,7 @@ public class SwordQi : MonoBehaviour
                 Instantiate(particles,transform.position,transform.rotation);
                 animator.SetTrigger("T");
 
-                GameObject.FindGameObjectWithTag("MainCamera").GetComponent<ShakeCamera>().enabled = true;
+                GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Cinemachine.CinemachineImpulseSource>().GenerateImpulse();
                 QJ.队伍[QJ.activeIndex].GetComponent<CharacterCombat>().JiaHuan(0.5f);
                 return;
             }

@@ -24,7 +24,7 @@ public class TaskManager : MonoBehaviour
     {
         text.text = "完成任务！";
         yield return new WaitForSeconds(1);
-        text.text = "任务描述: "+  tas.任务简述;
+        if (tas != null) text.text = "任务描述: "+  tas.任务简述;
     }
 
     public IEnumerator 击败敌人(GameObject g)

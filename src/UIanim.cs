@@ -22,7 +22,7 @@ public class UIanim : MonoBehaviour
     public void Hide()
     {
         transform.DOScale(new Vector3(0,0,0),0.4f);
-        Invoke("MethodName",0.25f);
+        Invoke("MethodName",0.4f);
     }
     // Update is called once per frame
     void Update()

@@ -20,7 +20,7 @@ public class WeaponHitter : MonoBehaviour
             Debug.DrawRay(transform.position, player.right * -1);
         }
         RaycastHit2D hit = Physics2D.Raycast(ray.origin, ray.direction, 5);
-        if (hit.collider != null)
+        if (hit.collider != null && hit.transform.GetComponent<Rigidbody2D>() != null)
         {
             if (weapon.transform.localScale.x > 0)
             {

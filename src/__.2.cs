@@ -9,8 +9,8 @@ public class 保存 : MonoBehaviour
     public 物品ID列表 IdList;
     public void SaveByPlayerPrefs()
     {
-        PlayerPrefs.SetFloat("PlayerX", transform.position.x);
-        PlayerPrefs.SetFloat("PlayerY", transform.position.y);
+        PlayerPrefs.SetFloat("PX", transform.position.x);
+        PlayerPrefs.SetFloat("PY", transform.position.y);
         PlayerPrefs.SetInt("COIN",GetComponent<PlayerMovement>().coin);
         Item[] it = GetComponent<背包储存>().物品.ToArray();
         PlayerPrefs.SetInt("BagLength",it.Length);

@@ -36,7 +36,7 @@ public class 箱子 : MonoBehaviour
     
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.gameObject.tag == "Player")
+        if (collision.gameObject.tag == "Player" && !OpenEffect.activeSelf)
         {
             GetComponent<Animator>().SetTrigger("T");
             StartCoroutine(KAI());

@@ -84,7 +84,7 @@ public class 通用AI : MonoBehaviour
     }
     private void Shake()
     {
-        GameObject.FindGameObjectWithTag("MainCamera").GetComponent<ShakeCamera>().enabled = true;
+        GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Cinemachine.CinemachineImpulseSource>().GenerateImpulse();
     }
     public void SetAnimatorSpeed(Animator animator, float speed)
     {

@@ -16,7 +16,7 @@ public class 试炼场 : MonoBehaviour
         time += Time.deltaTime;
         if (time > 15)
         {
-            for (int i = 0; i < Random.Range(1,批次+2); i++)
+            for (int i = 0, n = Random.Range(1,批次+2); i < n; i++)
             {
                 Instantiate(Prefabs[Random.Range(0, Prefabs.Length)], transform.position, transform.rotation);
               

@@ -28,7 +28,7 @@ public class 读取器 : MonoBehaviour
     public void 读取()
     {
         //将谱子分成行
-        初步分割 = 谱子.text.Split('\n');
+        初步分割 = 谱子.text.Split(new[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
         音符 = new 音符信息[初步分割.Length];
         //再将每行分成4块
         for (int i = 0; i < 初步分割.Length; i += 1)

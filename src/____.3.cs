@@ -75,16 +75,19 @@ public class 切换角色 : MonoBehaviour
         });
         slotButtons[0].onClick.AddListener(() =>
         {
+            if (GetJueawKa == null) return;
             slotButtons[0].GetComponent<Image>().sprite = GetJueawKa.Icon.sprite;
             peizhi[0] = GetJueawKa.动画;
         });
         slotButtons[1].onClick.AddListener(() =>
         {
+            if (GetJueawKa == null) return;
             slotButtons[1].GetComponent<Image>().sprite = GetJueawKa.Icon.sprite;
             peizhi[1] = GetJueawKa.动画;
         });
         slotButtons[2].onClick.AddListener(() =>
         {
+            if (GetJueawKa == null) return;
             slotButtons[2].GetComponent<Image>().sprite = GetJueawKa.Icon.sprite;
             peizhi[2] = GetJueawKa.动画;
         });
@@ -107,7 +110,7 @@ public class 切换角色 : MonoBehaviour
             {
                 return;
             }
-            队伍[0].GetComponent<Animator>().SetTrigger(peizhi[0]);
+            队伍[activeIndex].GetComponent<Animator>().SetTrigger(peizhi[0]);
             Debug.Log("EE");
             TIME = 0;
         });
@@ -117,7 +120,7 @@ public class 切换角色 : MonoBehaviour
             {
                 return;
             }
-            队伍[0].GetComponent<Animator>().SetTrigger(peizhi[1]);
+            队伍[activeIndex].GetComponent<Animator>().SetTrigger(peizhi[1]);
             Debug.Log("EE");
             TIME1 = 0;
         });
@@ -127,7 +130,7 @@ public class 切换角色 : MonoBehaviour
             {
                 return;
             }
-            队伍[0].GetComponent<Animator>().SetTrigger(peizhi[2]);
+            队伍[activeIndex].GetComponent<Animator>().SetTrigger(peizhi[2]);
             Debug.Log("EE");
             TIME2 = 0;
         });

@@ -37,9 +37,9 @@ public class 对话系统 : MonoBehaviour
             return; 
         }
         gameobject.SetActive(true);
-        text.DOText(lines[(int)(lineCounter / 2)], 0.5f);
         if ((int)(lineCounter / 2) != lines.Length)
         {
+            text.DOText(lines[(int)(lineCounter / 2)], 0.5f);
             lineCounter += 1;
         }
         else
@@ -51,7 +51,7 @@ public class 对话系统 : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetMouseButtonDown(0) || lineCounter != 0)
+        if (Input.GetMouseButtonDown(0) || lineCounter != 0 && Vector3.Distance(player.position, transform.position) >= 3)
         {
             if ((int)(lineCounter / 2) != lines.Length && Vector3.Distance(player.position, transform.position) < 3)
             {

@@ -64,7 +64,7 @@ public class 史莱姆Ai : MonoBehaviour
                 else
                 {
                     Ray2D ray = new Ray2D(raycastOrigin.position, Vector2.right);
-                    RaycastHit2D hit = Physics2D.Raycast(ray.origin, ray.direction);
+                    RaycastHit2D hit = Physics2D.Raycast(ray.origin, ray.direction, 1);
                     if (hit.collider != null)
                     {
                         if (hit.transform.gameObject.CompareTag("Player"))

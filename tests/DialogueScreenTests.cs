@@ -70,11 +70,17 @@ public class DialogueScreenTests
         Play.Keys(1, KeyCode.Mouse0);
         Assert.False(box.activeSelf);
         s.transform.position = Near;
-        Play.Get<Button>("hd").onClick.Invoke();
-        Assert.True(box.activeSelf);
+        var hd = Play.Get<Button>("hd"); var hua = Play.Get<Text>("hua");
+        hd.onClick.Invoke();
         Host.Frames(40);
-        Assert.False(box.activeSelf); Assert.Equal("乙", Play.Get<Text>("hua").text);
-        Assert.Equal(3, Debug.Lines.Count(l => l == "+"));
+        Assert.True(box.activeSelf); Assert.Equal("甲", hua.text); Assert.DoesNotContain("+", Debug.Lines);
+        void 点(int n) { for (int i = 0; i < n; i++) Play.Keys(1, KeyCode.Mouse0); }
+        点(2); Host.Frames(40);
+        Assert.Equal("乙", hua.text);
+        点(2);
+        Assert.False(box.activeSelf); Assert.Equal(3, Debug.Lines.Count(l => l == "+"));
+        hd.onClick.Invoke(); 点(3); hd.onClick.Invoke();
+        Assert.DoesNotContain(Debug.Lines, l => l.StartsWith("IndexOutOfRange"));
     }
 
     [Fact]
@@ -115,6 +121,10 @@ public class DialogueScreenTests
         Assert.Equal(1, r); Assert.Same(t2, tm.CurrentTask); Assert.Equal("完成任务！", Play.Get<Text>("任务").text);
         Host.Frames(60);
         Assert.Equal("任务描述: 找人", Play.Get<Text>("任务").text);
+        t2.PollMethodName = "击败敌人";
+        tm.StartTask(GameScene.Ground); UnityEngine.Object.Destroy(GameScene.Ground); Host.Frames(200);
+        Assert.Null(tm.CurrentTask); Assert.Equal("完成任务！", Play.Get<Text>("任务").text);
+        Assert.DoesNotContain(Debug.Lines, l => l.StartsWith("NullReferenceException"));
     }
 
     [Fact]
@@ -190,7 +200,7 @@ public class DialogueScreenTests
         Bare(() =>
         {
             var r = Add<读取器>("读取器");
-            r.谱子 = new TextAsset("0.5,1,2,0\n1,3,4,1"); r.间隔 = 2;
+            r.谱子 = new TextAsset("0.5,1,2,0\r\n1,3,4,1\r\n"); r.间隔 = 2;
             r.音符序列表 = new[] { Prefab("音符0").transform, Prefab("音符1").transform };
             Prefabs["音符0"].tag = Prefabs["音符1"].tag = "Note";
         });
@@ -261,11 +271,11 @@ public class DialogueScreenTests
             var t = Add<ColorTest>("混色"); t.colors = new[] { new Color(0.5f, 0, 0, 0.5f) }; ct = t.spriteRenderer = t.gameObject.AddComponent<SpriteRenderer>();
         });
         Host.Frame();
-        Assert.False(hos.activeSelf); Assert.True(mob == null); Assert.Equal(41.25f, ct.color.r, 3); Assert.Equal(41, ct.color.g, 3);
+        Assert.False(hos.activeSelf); Assert.True(mob == null); Assert.Equal(1.25f + 40 / 255f, ct.color.r, 3); Assert.Equal(1 + 40 / 255f, ct.color.g, 3);
         Host.Message(click, "OnMouseDown", null); Assert.False(tog.activeSelf);
         Host.Message(click, "OnMouseDown", null); Assert.True(tog.activeSelf);
         ui.FadeIn(); ui.Hide();
-        Host.Frames(20);
+        Host.Frames(25);
         Assert.True(gone == null); Assert.True(hide.activeSelf); Assert.False(ui.gameObject.activeSelf);
         Assert.InRange(ui.GetComponent<Image>().color.a, 0.5f, 0.9f);
         Host.Frames(60);

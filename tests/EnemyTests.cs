@@ -129,6 +129,9 @@ public class EnemyTests
         s.bule = 10;
         b[1].onClick.Invoke();
         Assert.False(a.GetBool("技能2"));
+        s.bule = 20; s.Next();
+        b[1].onClick.Invoke();
+        Assert.True(s.队伍[1].GetComponent<Animator>().GetBool("技能2") && !a.GetBool("技能2"));
     }
 
     [Fact]
@@ -176,10 +179,10 @@ public class EnemyTests
         Assert.True(ai.face == 1 && t.localScale.x > 0);
         ai.SendMessage("阶段");
         Assert.Equal(1, ai.anim.GetFloat("i"));
-        var sk = Play.Get<ShakeCamera>("Main Camera");
-        sk.enabled = false;
+        var imp = Play.Get<Cinemachine.CinemachineImpulseSource>("Main Camera");
+        int n = imp.impulses;
         ai.SendMessage("Shake");
-        Assert.True(sk.enabled);
+        Assert.Equal(n + 1, imp.impulses);
         ai.SendMessage("移到玩家上方", 3f);
         Host.Frames(31);
         Assert.Equal(P.transform.position.x, t.position.x, 1);
@@ -230,10 +233,10 @@ public class EnemyTests
             s.raycastOrigin = GameScene.Obj("射线", g.transform, o, 0).transform;
             return s;
         }
-        史莱姆Ai a = null, b = null, c = null, d = null;
-        Host.Load(() => { a = S(-115.3f); b = S(-114); c = S(-90); d = S(-118.6f, .6f); });
+        史莱姆Ai a = null, b = null, c = null, d = null, e = null;
+        Host.Load(() => { a = S(-115.3f); b = S(-114); c = S(-90); d = S(-118.6f, .6f); e = S(-121, .6f); e.raycastOrigin.position += Vector3.up * -.8f; });
         Host.Frames(2);
-        Assert.True(a.anim.GetBool("a") && d.anim.GetBool("a"));
+        Assert.True(a.anim.GetBool("a") && d.anim.GetBool("a") && !e.anim.GetBool("a"));
         Assert.True(b.anim.GetBool("j") && !b.anim.GetBool("a"));
         Assert.True(b.transform.position.x < -114);
         Assert.Equal(-6, b.transform.localScale.x);
@@ -261,16 +264,19 @@ public class EnemyTests
         Assert.Equal(71, u.Health);
         Assert.Equal(0, u.Body.velocity.x);
         u.IsInvincible = true;
-        var sk = Play.Get<ShakeCamera>("Main Camera");
-        sk.enabled = false;
+        var imp = Play.Get<Cinemachine.CinemachineImpulseSource>("Main Camera");
+        int n = imp.impulses;
         Host.Load(() => q = Q());
         Host.Frames(3);
         Assert.Equal(71, u.Health);
         Assert.Equal(.35f, Time.timeScale);
         Assert.Single(q.audioSource.played);
         Assert.NotNull(GameObject.Find("火花(Clone)"));
-        Assert.True(q.animator.GetBool("T") && sk.enabled);
+        Assert.True(q.animator.GetBool("T"));
         Assert.Equal(.65, 环, 2);
+        Host.Load(() => q = Q());
+        Host.Frames(3);
+        Assert.Equal(n + 2, imp.impulses);
     }
 
     [Fact]

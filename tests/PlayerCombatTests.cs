@@ -74,6 +74,12 @@ public class PlayerCombatTests
         P.position += Vector3.up * 20;
         Host.Frames(30);
         Assert.InRange(Vy, -12.5f, -11.5f);
+        Play.Scene();
+        y = top = P.position.y;
+        Input.Press(KeyCode.W);
+        for (int i = 0; i < 120; i++) { Host.Frame(); top = System.Math.Max(top, P.position.y); }
+        Input.Release(KeyCode.W);
+        Assert.InRange(top - y, 9, 13);
     }
 
     [Fact]
@@ -106,7 +112,7 @@ public class PlayerCombatTests
         Assert.False(GameScene.Player.GetComponent<CapsuleCollider2D>().enabled);
         Host.Frames(32);
         Assert.False(U.IsInvincible);
-        Assert.Equal(M.NormalLayer.value, GameScene.Player.layer);
+        Assert.Equal(10, GameScene.Player.layer);
         Assert.Equal(0, Vx);
         Assert.True(GameScene.Player.GetComponent<CapsuleCollider2D>().enabled);
         Assert.Equal(-93.5f, GameScene.Player.transform.position.y, 2);

@@ -40,12 +40,13 @@ public class WorldTests
         P.GetComponent<PlayerMovement>().coin = 7;
         R.weapon = I[2]; R.ZhuangBei = I[3];
         Bag.Add(I[1]);
+        P.transform.position = new Vector3(-100, -93, 0);
         P.GetComponent<保存>().SaveByPlayerPrefs();
         Assert.Equal("成功保存", Msg);
-        Assert.Equal(P.transform.position.x, PlayerPrefs.GetFloat("PlayerX"));
         PlayerPrefs.Reload();
         GameScene.Build();
         Host.Frame();
+        Assert.Equal(-100, P.transform.position.x, 1);
         Assert.Equal(7, P.GetComponent<PlayerMovement>().coin);
         Assert.Equal(new[] { 2, 3, 1 }, new[] { R.weapon.物品ID, R.ZhuangBei.物品ID, Bag.Single().物品ID });
         Assert.Equal(3, Type);

@@ -108,6 +108,7 @@ namespace UnityEngine
     {
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
         public static float Clamp01(float v) { return Clamp(v, 0, 1); }
+        public static float Log(float f, float p) { return (float)Math.Log(f, p); }
     }
 
     public static class Random

@@ -142,7 +142,13 @@ namespace UnityEngine
         internal bool activeSelfValue = true, prefab;
         public Transform transform { get; }
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
+        int layerValue;
+        /// <summary>As in Unity, a layer outside 0..31 is refused with an error and the old one kept.</summary>
+        public int layer
+        {
+            get { return layerValue; }
+            set { if (value < 0 || value > 31) Debug.LogError("A game object can only be in one layer. The layer needs to be in the range [0...31]"); else layerValue = value; }
+        }
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name)
