@@ -394,9 +394,6 @@ public class PlayerMovement : MonoBehaviour
             // While rising without the jump input held, this adds (lowJumpMultiplier - 1) ×
             // gravity, which at the default 2 is one more gravity's worth and cuts the jump short.
             rigidbody.velocity += Vector2.up * Physics2D.gravity.y * (lowJumpMultiplier - 1) * Time.deltaTime;
-        }else if (rigidbody.velocity.y > 0 && !JumpButton.isDown && !Input.GetKey(KeyCode.W))
-        {
-            rigidbody.velocity += Vector2.up * Physics2D.gravity.y * (lowJumpMultiplier - 1) * Time.deltaTime;
         }
 
 
