@@ -11,7 +11,7 @@ public class UIanim : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Target = GetComponent<Transform>();
+        Target = transform;
         v3 = Target.localScale;
         g = Target.gameObject;
     }
@@ -21,8 +21,8 @@ public class UIanim : MonoBehaviour
     }
     public void Hide()
     {
-        transform.DOScale(new Vector3(0,0,0),0.4f);
-        Invoke("MethodName",0.4f);
+        transform.DOScale(Vector3.zero,0.4f);
+        Invoke("Deactivate",0.4f);
     }
     // Update is called once per frame
     void Update()
@@ -38,7 +38,7 @@ public class UIanim : MonoBehaviour
     {
         GetComponent<Image>().DOFade(0, 0.5f);
     }
-    private void MethodName()
+    private void Deactivate()
     {
         Target.gameObject.SetActive(false);
     }
