@@ -6,7 +6,7 @@ public class 切换地图 : MonoBehaviour
     public GameObject 要隐藏的;
     public Transform 加载的位置;
     private float time;
-    private bool b;
+    private bool 切换中;
     void Start()
     {
         
@@ -21,20 +21,20 @@ public class 切换地图 : MonoBehaviour
         {
             Debug.Log("L");
             time = 0;
-            b = true;
+            切换中 = true;
             GameObject.Find("Black").GetComponent<Animator>().SetTrigger("a");
         }
     }
     private void Update()
     {
-        if (b)
+        if (切换中)
         {
             if (time > 0.5f)
             {
                 要加载的.SetActive(true);
                 GameObject.Find("Player").transform.position = 加载的位置.position;
                 要隐藏的.SetActive(false);
-                b = false;
+                切换中 = false;
                 time = 0;
             }
             else

@@ -8,7 +8,7 @@ public class 对话系统 : MonoBehaviour
     public string[] lines;
     public float lineCounter;
     public Text text;
-    private GameObject gameobject;
+    private GameObject 对话框;
     public Button nextButton;
     public Button openButton;
     public Transform player;
@@ -19,7 +19,7 @@ public class 对话系统 : MonoBehaviour
         lineCounter = 0;
         openButton = GameObject.Find("hd").GetComponent<Button>();
         player = GameObject.FindGameObjectWithTag("Player").transform;
-        gameobject = GameObject.Find("对话");
+        对话框 = GameObject.Find("对话");
         text = GameObject.Find("hua").GetComponent<Text>();
         nextButton = GameObject.Find("N").GetComponent<Button>();
     }
@@ -36,7 +36,7 @@ public class 对话系统 : MonoBehaviour
         { 
             return; 
         }
-        gameobject.SetActive(true);
+        对话框.SetActive(true);
         if ((int)(lineCounter / 2) != lines.Length)
         {
             text.DOText(lines[(int)(lineCounter / 2)], 0.5f);
@@ -61,7 +61,7 @@ public class 对话系统 : MonoBehaviour
             }
             else
             {
-                gameobject.SetActive(false);
+                对话框.SetActive(false);
                 lineCounter = 0;
             }
         }

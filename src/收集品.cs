@@ -12,7 +12,7 @@ public class 收集品 : MonoBehaviour
     /// <summary>
     /// Blocks repeat triggers during the two seconds before the object is deactivated.
     /// </summary>
-    private bool b = false;
+    private bool 已拾取 = false;
     public Transform 特效;
     public int 增加 = 5;
     public string Address;
@@ -61,11 +61,11 @@ public class 收集品 : MonoBehaviour
         if (collision.tag == "Player")
         {
             //上限消除
-            if (b)
+            if (已拾取)
             {
                 return;
             }
-            b = true;
+            已拾取 = true;
             Instantiate(特效, transform.position, Quaternion.identity);
             //收集品计数，MaxHp
             PlayerPrefs.SetInt(Jia, PlayerPrefs.GetInt(Jia) + 增加);

@@ -5,15 +5,15 @@ public class 碰撞激活 : MonoBehaviour
 {
     public GameObject[] Targets;
     public UnityEvent OnFirstEnter;
-    bool b;
+    bool 已进入;
     private void OnTriggerEnter2D(Collider2D collider)
     {
         if (collider.gameObject.tag == "Player")
         {
-            if (!b)
+            if (!已进入)
             {
                 OnFirstEnter.Invoke();
-                b = true;
+                已进入 = true;
             }
             for (int i = 0; i < Targets.Length; i++)
             {

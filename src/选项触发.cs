@@ -10,12 +10,12 @@ public class 选项触发 : MonoBehaviour
     public string 函数;
     int ii;
     public string name;
-    private Transform[] tt;
-    bool b;
+    private Transform[] 选项;
+    bool 已选择;
     void Start()
     {
         选项卡槽 = GameObject.Find("选择");
-        tt = 选项卡槽.GetComponent<TransformList>().Points;
+        选项 = 选项卡槽.GetComponent<TransformList>().Points;
     }
     IEnumerator wait()
     {
@@ -29,20 +29,20 @@ public class 选项触发 : MonoBehaviour
         if (collision.tag == "Player")
         {
 
-            for (int i = 0; i < tt.Length; i++)
+            for (int i = 0; i < 选项.Length; i++)
             {
-                if (!tt[i].gameObject.activeInHierarchy || !b)
+                if (!选项[i].gameObject.activeInHierarchy || !已选择)
                 {
-                    tt[i].gameObject.SetActive(true);
-                    tt[i].GetChild(0).GetComponent<Text>().text = name;
-                    tt[i].GetComponent<Button>().onClick.RemoveAllListeners();
-                    tt[i].GetComponent<Button>().onClick.AddListener(() =>
+                    选项[i].gameObject.SetActive(true);
+                    选项[i].GetChild(0).GetComponent<Text>().text = name;
+                    选项[i].GetComponent<Button>().onClick.RemoveAllListeners();
+                    选项[i].GetComponent<Button>().onClick.AddListener(() =>
                     {
                         Debug.Log("ONC");
                         SendMessage(函数, gameObject);
                         StartCoroutine(wait());
                         ii = i;
-                        b = true;
+                        已选择 = true;
                     });
                 }
             }
@@ -56,10 +56,10 @@ public class 选项触发 : MonoBehaviour
     {
         if (collision.tag == "Player")
         {
-            b = false;
-            for (int i = 0; i < tt.Length; i++)
+            已选择 = false;
+            for (int i = 0; i < 选项.Length; i++)
             {
-                tt[i].gameObject.SetActive(false);
+                选项[i].gameObject.SetActive(false);
 
             }
         }
