@@ -80,7 +80,7 @@ public class AttackHitbox : MonoBehaviour
                 Owner.Backstep(-90);
                 // Damage 0 against an invincible target runs GetHurt's parry branch, which gives
                 // hit-stop and a push but leaves Health unchanged.
-                other.gameObject.GetComponent<CombatUnit>().GetHurt(0);
+                h.GetHurt(0);
                 if (可否拼刀)
                 {
                     Owner.弹刀();

@@ -354,8 +354,6 @@ public class CombatUnit : MonoBehaviour
     /// </summary>
     public IEnumerator 蓝(int i)
     {
-        float a;
-        a = anim.speed;
         SetAnimatorSpeed(anim, 0.1f);
         SpriteRenderer.color = Color.blue;
         yield return new WaitForSecondsRealtime(0.3f + i * 0.15f);

@@ -164,17 +164,14 @@ public class PlayerMovement : MonoBehaviour
             }
             else
             {
-                float spd = 0;
-                spd += Time.deltaTime * 10;
                 distance.enabled = false;
-                transform.position = Vector3.Lerp(transform.position, mp, spd);
+                transform.position = Vector3.Lerp(transform.position, mp, Time.deltaTime * 10);
                 if (Vector3.Distance(transform.position, mp) < 2)
                 {
                     distance.enabled = false;
                     lineRenender.enabled = false;
                     IsGou = false;
                     rigidbody.velocity = Vector2.zero;
-                    spd = 0;
                 }
             }
         }

@@ -19,7 +19,7 @@ public class 使用按钮 : MonoBehaviour
             {
                 dx = Player.GetComponent<切换角色>().队伍[Player.GetComponent<切换角色>().activeIndex];
                 对象 = dx.GetComponent<角色>();
-                对象.gameObject.GetComponent<Animator>().SetFloat("Type", selectedItem.物品类型);
+                对象.GetComponent<Animator>().SetFloat("Type", selectedItem.物品类型);
                 对象.weapon = selectedItem;
                 对象.sprite.sprite = 对象.weapon.物品图片;
                 message.text = "成功装备" + selectedItem.物品名称;

@@ -34,7 +34,6 @@ public class 保存 : MonoBehaviour
     public void LoadByPlayerPrefs()
     {
         GetComponent<背包储存>().物品.Clear();
-        List<Item> lit = IdList.list;
         if (PlayerPrefs.HasKey("Weapon"))
         {
             GetComponent<切换角色>().队伍[0].GetComponent<角色>().weapon = IdList.list[PlayerPrefs.GetInt("Weapon")];
@@ -47,7 +46,7 @@ public class 保存 : MonoBehaviour
         GetComponent<切换角色>().队伍[0].GetComponent<Animator>().SetFloat("Type",IdList.list[PlayerPrefs.GetInt("Weapon")].物品类型);
         for (int i = 0; i < PlayerPrefs.GetInt("BagLength"); i++)
         {
-            GetComponent<背包储存>().物品.Add(lit[PlayerPrefs.GetInt("BagID" + i.ToString())]);
+            GetComponent<背包储存>().物品.Add(IdList.list[PlayerPrefs.GetInt("BagID" + i.ToString())]);
             Debug.Log(PlayerPrefs.GetInt("BagID" + i.ToString()));
         }
         GetComponent<PlayerMovement>().coin = PlayerPrefs.GetInt("COIN");

@@ -37,7 +37,7 @@ public class 商品 : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        player = GameObject.FindGameObjectWithTag("Player").gameObject;
+        player = GameObject.FindGameObjectWithTag("Player");
         JiaGe.text = 价格.ToString();
         GetComponent<背包单位>().i = SelectedItem;
         image.sprite = SelectedItem.物品图片;

@@ -21,19 +21,16 @@ public class 复活点 : MonoBehaviour
     }
     void 储存()
     {
-        {
-
-            GameObject player = GameObject.Find("Player");
-            PlayerPrefs.SetFloat("PX", player.transform.position.x);
-            PlayerPrefs.SetFloat("PY", player.transform.position.y);
-            PlayerPrefs.SetInt("ditu", mapId);
-            PlayerPrefs.Save();
-            player.GetComponent<保存>().SaveByPlayerPrefs();
-            CombatUnit HP = player.GetComponent<CombatUnit>();
-            HP.Health = HP.HealthSlider.maxValue; 
-            player.GetComponent<CombatUnit>().HealthSlider.value = HP.HealthSlider.maxValue;
-            Debug.Log(PlayerPrefs.GetInt("ditu"));
-        }
+        GameObject player = GameObject.Find("Player");
+        PlayerPrefs.SetFloat("PX", player.transform.position.x);
+        PlayerPrefs.SetFloat("PY", player.transform.position.y);
+        PlayerPrefs.SetInt("ditu", mapId);
+        PlayerPrefs.Save();
+        player.GetComponent<保存>().SaveByPlayerPrefs();
+        CombatUnit HP = player.GetComponent<CombatUnit>();
+        HP.Health = HP.HealthSlider.maxValue; 
+        HP.HealthSlider.value = HP.HealthSlider.maxValue;
+        Debug.Log(PlayerPrefs.GetInt("ditu"));
     }
     // Update is called once per frame
     void Update()

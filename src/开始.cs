@@ -31,7 +31,7 @@ public class 开始 : MonoBehaviour
                     地图列表[i].SetActive(false);
                 }
             }
-            地图列表[PlayerPrefs.GetInt("ditu")].SetActive(true);
+            地图列表[地图].SetActive(true);
             Debug.Log(PlayerPrefs.GetInt("ditu"));
             Debug.Log(PlayerPrefs.GetInt("First"));
             

@@ -5,7 +5,6 @@ public class 得到武器 : MonoBehaviour
 {
     private Button b;
     public Item wuqi;
-    private Item i;
     //自己的武器的图片
     public SpriteRenderer weaponRenderer;
     private Transform player;

@@ -27,7 +27,7 @@ public class 箱子 : MonoBehaviour
         GetComponent<AudioSource>().Play();
         message.text = "哇，金色传说！(doge)";
         player.GetComponent<背包储存>().物品.Add(可能掉落的物品[UnityEngine.Random.Range(0, 可能掉落的物品.Length)]);
-        GetComponent<箱子>().enabled = false;
+        enabled = false;
     }
     void Update()
     {

@@ -273,10 +273,9 @@ public class 通用AI : MonoBehaviour
         {
             // 射线起始点，，方向
             Ray2D ray_2d = new Ray2D(transform.position, Vector2.right);
-            float 射线最大距离 = 刀气长度;
             // Only the first collider on the ray counts, so anything other than the Player within
             // 刀气长度 in front blocks the hit.
-            RaycastHit2D testRay = Physics2D.Raycast(ray_2d.origin, ray_2d.direction, 射线最大距离,layerMask);
+            RaycastHit2D testRay = Physics2D.Raycast(ray_2d.origin, ray_2d.direction, 刀气长度,layerMask);
             if (testRay.collider != null && testRay.transform.gameObject.CompareTag("Player"))
             {
                 Player.GetComponent<CombatUnit>().GetHurt(伤害);
@@ -287,8 +286,7 @@ public class 通用AI : MonoBehaviour
         else   //如果正在朝左（和上面同理）
         {
             Ray2D ray_2d = new Ray2D(transform.position, Vector2.left);
-            float 射线最大距离 = 刀气长度;
-            RaycastHit2D testRay = Physics2D.Raycast(ray_2d.origin, ray_2d.direction, 射线最大距离, layerMask);
+            RaycastHit2D testRay = Physics2D.Raycast(ray_2d.origin, ray_2d.direction, 刀气长度, layerMask);
             if (testRay.collider != null && testRay.transform.gameObject.CompareTag("Player"))
             {
                 Player.GetComponent<CombatUnit>().GetHurt(伤害);
