@@ -165,7 +165,6 @@ namespace UnityEngine
             get { return !destroyed && activeSelfValue && !prefab && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-        public GameObject gameObject { get { return this; } }
 
         public void SetActive(bool value)
         {
