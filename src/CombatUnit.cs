@@ -164,7 +164,7 @@ public class CombatUnit : MonoBehaviour
         StartCoroutine(拼刀());
     }
 
-    Color cr;
+    Color 原色;
     /// <summary>
     /// The invincible branch returns before Health changes, so a parried hit such as AttackHitbox's
     /// GetHurt(0) only causes slow motion and a -200 push.
@@ -205,7 +205,7 @@ public class CombatUnit : MonoBehaviour
 
     void ChangeColour()
     {
-        twe = SpriteRenderer.DOColor(cr, 2);
+        twe = SpriteRenderer.DOColor(原色, 2);
     }
     IEnumerator 死亡判定()
     {
@@ -274,7 +274,7 @@ public class CombatUnit : MonoBehaviour
             Audio = GetComponent<AudioSource>();
             文字 = player.Find("TEXT").GetComponent<TextMesh>();
             myEvent.Invoke();
-            cr = SpriteRenderer.color;
+            原色 = SpriteRenderer.color;
         }
         catch
         {

@@ -5,19 +5,19 @@ using DG.Tweening;
 public class UIanim : MonoBehaviour
 {
     public Transform Target;
-    private Vector3 v3;
+    private Vector3 originalScale;
     private GameObject g;
     private Tweener twe;
     // Start is called before the first frame update
     void Start()
     {
         Target = transform;
-        v3 = Target.localScale;
+        originalScale = Target.localScale;
         g = Target.gameObject;
     }
     public void Show()
     {
-        Target.DOScale(v3, 0.25f);
+        Target.DOScale(originalScale, 0.25f);
     }
     public void Hide()
     {

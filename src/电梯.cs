@@ -14,7 +14,7 @@ public class 电梯 : MonoBehaviour
     public Transform ElevatorBody;
     DG.Tweening.Tweener _tweener;
     public Transform target;//电梯目标点
-    Vector3 p;
+    Vector3 起点;
     public void CallElevator(Transform pos)
     {
         target = pos;
@@ -24,7 +24,7 @@ public class 电梯 : MonoBehaviour
 
     private void Start()
     {
-        p = ElevatorBody.position;
+        起点 = ElevatorBody.position;
     }
     public void OnCollisionEnter2D(Collision2D collision)
     {
@@ -42,9 +42,9 @@ public class 电梯 : MonoBehaviour
             yield return 0;
         }
         yield return new WaitForSeconds(3);
-        // From swaps the ends, so the body jumps to p and tweens back to its current position. It
-        // takes 0.25 s per unit between p and the target.
-        ElevatorBody.DOMove(p, Vector3.Distance(p, target.position) * 0.25f).From();
+        // From swaps the ends, so the body jumps to 起点 and tweens back to its current position. It
+        // takes 0.25 s per unit between 起点 and the target.
+        ElevatorBody.DOMove(起点, Vector3.Distance(起点, target.position) * 0.25f).From();
 
     }
 }
