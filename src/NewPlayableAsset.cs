@@ -11,7 +11,6 @@ public class NewPlayableAsset : PlayableAsset
 {
     [Header("对话框")]
     public ExposedReference<Text> dialog;
-    Text _dialog;
     [Multiline(3)]
     public string dialogStr;
     /// <summary>

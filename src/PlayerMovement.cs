@@ -22,7 +22,6 @@ public class PlayerMovement : MonoBehaviour
     public float lowJumpMultiplier = 2f;
 
     public bool IsCooldown;
-    private Ray2D ray;
 
     private int face;
 
@@ -34,8 +33,6 @@ public class PlayerMovement : MonoBehaviour
 
     public float time;
     public Animator animator;
-
-    private bool b;
 
     public AudioSource AS;
 

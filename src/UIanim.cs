@@ -6,14 +6,12 @@ public class UIanim : MonoBehaviour
 {
     public Transform Target;
     private Vector3 originalScale;
-    private GameObject g;
     private Tweener twe;
     // Start is called before the first frame update
     void Start()
     {
         Target = transform;
         originalScale = Target.localScale;
-        g = Target.gameObject;
     }
     public void Show()
     {

@@ -27,8 +27,6 @@ public class attack : MonoBehaviour
 
     public ButttonE attackInput;
 
-    Ray2D ray;
-
     Rigidbody2D rig;
     PlayerMovement movement;
     Image skillImage;

@@ -12,7 +12,6 @@ public class 电梯 : MonoBehaviour
 {
     [Header("电梯本体")]
     public Transform ElevatorBody;
-    DG.Tweening.Tweener _tweener;
     public Transform target;//电梯目标点
     Vector3 起点;
     public void CallElevator(Transform pos)

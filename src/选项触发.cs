@@ -5,10 +5,8 @@ using UnityEngine.UI;
 
 public class 选项触发 : MonoBehaviour
 {
-    private float time;
     private GameObject 选项卡槽;
     public string 函数;
-    int ii;
     public string name;
     private Transform[] 选项;
     bool 已选择;
@@ -41,7 +39,6 @@ public class 选项触发 : MonoBehaviour
                         Debug.Log("ONC");
                         SendMessage(函数, gameObject);
                         StartCoroutine(wait());
-                        ii = i;
                         已选择 = true;
                     });
                 }
