@@ -396,5 +396,4 @@ public class CombatUnit : MonoBehaviour
         public int index;
         public GameObject gameObject;
     }
-    private buff[] mybuff;
 }

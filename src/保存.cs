@@ -5,7 +5,6 @@ using UnityEngine.UI;
 public class 保存 : MonoBehaviour
 {
     private Text message;//提示消息
-    private float time;
     public 物品ID列表 IdList;
     public void SaveByPlayerPrefs()
     {
